@@ -107,7 +107,7 @@ namespace SecretNotes.Controls
                         {
                             // Empty notes get a placeholder with no animation, so the gate opens
                             // at once.
-                            var thumb = NoteThumbnail.PlaceHolder(false, true);
+                            var thumb = new NoteThumbnail(false, true);
                             thumb.DataContext = PendingNote;
                             PendingNote.Thumbnail = thumb;
                             renderState.isRendering = false;
@@ -117,14 +117,14 @@ namespace SecretNotes.Controls
                     {
                         // The file is loaded on this worker thread. Only the note and thumbnail
                         // assignments are marshalled to the UI thread. A null result gets the
-                        // PlaceHolder(true, false) thumbnail instead.
+                        // error thumbnail, new NoteThumbnail(true, false), instead.
                         var documentView = NoteStorage.Load(PendingNote.FileName, Dispatcher);
                         if (documentView != null)
                         {
                             Dispatcher.BeginInvoke(DispatcherPriority.Render, (System.Action)(() =>
                             {
                                 PendingNote.Document = documentView;
-                                var thumb = NoteThumbnail.PlaceHolder(false, false);
+                                var thumb = new NoteThumbnail(false, false);
                                 thumb.DataContext = PendingNote;
                                 // The thumbnail starts invisible and becomes visible only through
                                 // the fade-in that follows the slide-zoom.
@@ -144,7 +144,7 @@ namespace SecretNotes.Controls
                         {
                             Dispatcher.BeginInvoke(DispatcherPriority.Render, (System.Action)(() =>
                             {
-                                var thumb = NoteThumbnail.PlaceHolder(true, false);
+                                var thumb = new NoteThumbnail(true, false);
                                 thumb.DataContext = PendingNote;
                                 thumb.Opacity = 0;
                                 PendingNote.Thumbnail = thumb;
@@ -181,22 +181,22 @@ namespace SecretNotes.Controls
                     if (Thumbnail != null && ListItem != null)
                     {
                         // A return in this branch also skips the deselection handling below.
-                        if (Thumbnail.IsTemplate) return;
+                        if (Thumbnail.IsNewNotePlaceholder) return;
                         // IsTabStop is true while a non-template note is selected and false after
                         // any deselection.
                         IsTabStop = true;
-                        if (Thumbnail.IsBlank) return;
-                        // For example, a Ratio of 0.25 gives a scale of 4, the full page size.
-                        var scale = 1.0 / Thumbnail.Ratio;
+                        if (Thumbnail.HasError) return;
+                        // For example, a RenderScale of 0.25 gives a scale of 4, the full page size.
+                        var scale = 1.0 / Thumbnail.RenderScale;
                         var thumbnailOrigin = Thumbnail.TranslatePoint(new Point(0, 0), scope);
-                        var thumbnailSize = new Size(Thumbnail.PageWidth, Thumbnail.PageHeight);
+                        var thumbnailSize = new Size(Thumbnail.ScaledWidth, Thumbnail.ScaledHeight);
                         // Top-left point that centres a page-sized box in scope. For example, a
                         // 1000x800 scope and a 600x700 page give (200, 50).
                         var containerCenter = new Point((scope.ActualWidth - thumbnailSize.Width) / 2.0, (scope.ActualHeight - thumbnailSize.Height) / 2.0);
                         var offset = containerCenter - thumbnailOrigin;
                         Thumbnail.Scale = scale;
-                        Thumbnail.Left = offset.X - 10;
-                        Thumbnail.Top = offset.Y + 1;
+                        Thumbnail.RenderXOffset = offset.X - 10;
+                        Thumbnail.RenderYOffset = offset.Y + 1;
                         Thumbnail.Visibility = Visibility.Visible;
                         var itemIndex = Panel.GetZIndex(ListItem);
                         // The item is lifted to Notes.Count + 1 for the animation, and its
@@ -212,19 +212,19 @@ namespace SecretNotes.Controls
                         Storyboard.SetTargetProperty(scaleAnimation, new PropertyPath("Scale"));
                         var leftAnimation = new DoubleAnimation(0, duration);
                         sb.Children.Add(leftAnimation);
-                        Storyboard.SetTargetProperty(leftAnimation, new PropertyPath("Left"));
+                        Storyboard.SetTargetProperty(leftAnimation, new PropertyPath("RenderXOffset"));
                         var topAnimation = new DoubleAnimation(0, duration);
                         sb.Children.Add(topAnimation);
-                        Storyboard.SetTargetProperty(topAnimation, new PropertyPath("Top"));
+                        Storyboard.SetTargetProperty(topAnimation, new PropertyPath("RenderYOffset"));
                         sb.Completed += (s, a) =>
                         {
                             Panel.SetZIndex(ListItem, itemIndex);
                             Thumbnail.Scale = 1;
-                            Thumbnail.Left = 0;
-                            Thumbnail.Top = 0;
+                            Thumbnail.RenderXOffset = 0;
+                            Thumbnail.RenderYOffset = 0;
                         };
-                        // No target is set on the animations, so Scale, Left and Top are resolved
-                        // on Thumbnail itself.
+                        // No target is set on the animations, so Scale, RenderXOffset and
+                        // RenderYOffset are resolved on Thumbnail itself.
                         sb.Begin(Thumbnail);
                     }
                 }
@@ -240,7 +240,7 @@ namespace SecretNotes.Controls
                     if (Thumbnail != null && ListItem != null)
                     {
                         IsTabStop = false;
-                        if (Thumbnail.IsBlank)
+                        if (Thumbnail.HasError)
                         {
                             SelectedNote = null;
                             return;
@@ -248,7 +248,7 @@ namespace SecretNotes.Controls
                         // Deselecting the template note offers a new note, unless
                         // Settings.SkipConfirmation skips the question. Declining clears the
                         // selection.
-                        if (Thumbnail.IsTemplate)
+                        if (Thumbnail.IsNewNotePlaceholder)
                         {
                             var notes = Notes;
                             var index = notes.IndexOf(Note);
@@ -270,7 +270,7 @@ namespace SecretNotes.Controls
                                 // SelectionChanged even if n was already selected.
                                 foreach (var n in notes)
                                 {
-                                    if (n.Thumbnail.IsBlank)
+                                    if (n.Thumbnail.HasError)
                                     {
                                         SelectedNote = null;
                                         SelectedNote = n;
@@ -289,9 +289,9 @@ namespace SecretNotes.Controls
                                 return;
                             }
                         }
-                        var scale = 1.0 / Thumbnail.Ratio;
+                        var scale = 1.0 / Thumbnail.RenderScale;
                         var thumbnailOrigin = Thumbnail.TranslatePoint(new Point(0, 0), scope);
-                        var ItemSize = new Size(Thumbnail.PageWidth, Thumbnail.PageHeight);
+                        var ItemSize = new Size(Thumbnail.ScaledWidth, Thumbnail.ScaledHeight);
                         var ItemPosition = new Point((scope.ActualWidth - ItemSize.Width) / 2.0, (scope.ActualHeight - ItemSize.Height) / 2.0);
                         var offset = ItemPosition - thumbnailOrigin;
                         var itemIndex = Panel.GetZIndex(ListItem);
@@ -304,10 +304,10 @@ namespace SecretNotes.Controls
                         Storyboard.SetTargetProperty(scaleAnimation, new PropertyPath("Scale"));
                         var leftAnimation = new DoubleAnimation(offset.X - 10, duration);
                         sb.Children.Add(leftAnimation);
-                        Storyboard.SetTargetProperty(leftAnimation, new PropertyPath("Left"));
+                        Storyboard.SetTargetProperty(leftAnimation, new PropertyPath("RenderXOffset"));
                         var topAnimation = new DoubleAnimation(offset.Y + 1, duration);
                         sb.Children.Add(topAnimation);
-                        Storyboard.SetTargetProperty(topAnimation, new PropertyPath("Top"));
+                        Storyboard.SetTargetProperty(topAnimation, new PropertyPath("RenderYOffset"));
                         sb.Completed += (s, a) =>
                         {
                             Panel.SetZIndex(ListItem, itemIndex);

@@ -57,7 +57,7 @@ namespace SecretNotes.Controls
 			// Establish the data binding.
 			this.noteDocumentBox.SetBinding(RichTextBoxExtender.BindableDocumentProperty, new Binding("AssociatedNote.Document") { Source = this });
 			// Return the focus to the editor when the brush picking is completed.
-			this.foregroundBrushPicker.PickCompleted += delegate
+			this.foregroundBrushPicker.DropDownClosed += delegate
 			{
 				this.noteDocumentBox.Focus();
 			};
@@ -74,7 +74,7 @@ namespace SecretNotes.Controls
 			// ignored here.
 			if (contentChanging)
 			{
-				this.noteDocumentBox.Selection.ApplyPropertyValue(TextElement.ForegroundProperty, e.SelectedBrush);
+				this.noteDocumentBox.Selection.ApplyPropertyValue(TextElement.ForegroundProperty, e.NewValue);
 			}
 			this.noteDocumentBox.Focus();
 		}
@@ -272,11 +272,11 @@ namespace SecretNotes.Controls
 		{
 			// Read before assigning the new document, since the assignment rebinds the box through
 			// AssociatedNote.Document.
-			RichTextBox oldEditor = RichTextBoxExtender.GetOldParent(this.noteDocumentBox);
+			RichTextBox oldEditor = RichTextBoxExtender.GetOldDocumentParent(this.noteDocumentBox);
 			// 将新文档载入。
 			this.AssociatedNote.Document = newDoc;
 
-			RichTextBoxExtender.LeaveOldParent(this.noteDocumentBox, oldEditor);
+			RichTextBoxExtender.SetOldDocumentParent(this.noteDocumentBox, oldEditor);
 		}
 
 		public void FocusEditor()

@@ -40,7 +40,7 @@ namespace SecretNotes.Converters
                     y--;
 
                 // Total whole months, e.g. 15 March to 10 May of the same year gives 2 - 1 = 1.
-                int m = dateTimeNow.Month - sourceDate.Month + 12 * y;
+                int m = dateTimeNow.Month - sourceDate.Month + 12 * (dateTimeNow.Year - sourceDate.Year);
                 if (dateTimeNow.Day < sourceDate.Day)
                     m--;
 
