@@ -127,7 +127,9 @@ namespace SecretNotes.Controls
 
             InitializeComponent();
 
-            this.textContent.SetBinding(RichTextBoxExtender.BindableDocumentProperty, new System.Windows.Data.Binding(nameof(AssociatedNote.TextSnippet)) { Source = this });
+            // AssociatedNote follows DataContext, which the desk sets to the note.
+            this.SetBinding(AssociatedNoteProperty, new System.Windows.Data.Binding());
+            this.textContent.SetBinding(RichTextBoxExtender.BindableDocumentProperty, new System.Windows.Data.Binding("AssociatedNote.Document") { Source = this });
 
             if (hasError)
             {
@@ -141,6 +143,7 @@ namespace SecretNotes.Controls
             {
                 this.borderNewNote.Visibility = Visibility.Visible;
                 this.borderNote.Visibility = Visibility.Collapsed;
+                this.borderDelete.Visibility = Visibility.Collapsed;
             }
         }
 
