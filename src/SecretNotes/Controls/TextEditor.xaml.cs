@@ -56,6 +56,8 @@ namespace SecretNotes.Controls
 
 			// Establish the data binding.
 			this.noteDocumentBox.SetBinding(RichTextBoxExtender.BindableDocumentProperty, new Binding("AssociatedNote.Document") { Source = this });
+			// Opening the next note hands the previous note's document back to the box it came from.
+			RichTextBoxExtender.SetRestoreDocumentForOldParent(this.noteDocumentBox, true);
 			// Return the focus to the editor when the brush picking is completed.
 			this.foregroundBrushPicker.DropDownClosed += delegate
 			{
