@@ -93,14 +93,17 @@ namespace SecretNotes.Controls
         /// </summary>
         void thumbnailsTick(ObservableCollection<SecretNote> notes)
         {
+            // A copy taken on the UI thread, so notes inserted or removed while the worker runs
+            // do not shift the indices it reads.
+            var pending = new List<SecretNote>(notes);
             var t = new System.Threading.Thread(() =>
             {
                 var renderState = new BusyGate();
-                for (int i = 0; i < notes.Count; i++)
+                for (int i = 0; i < pending.Count; i++)
                 {
                     renderState.Wait();
                     renderState.isRendering = true;
-                    var PendingNote = notes[i];
+                    var PendingNote = pending[i];
                     if (PendingNote.IsEmpty)
                     {
                         Dispatcher.BeginInvoke(DispatcherPriority.Render, (System.Action)(() =>

@@ -63,7 +63,7 @@ namespace SecretNotes.Controls
             RichTextBox previousParent = GetOldDocumentParent(box);
             // A FlowDocument can belong to only one RichTextBox, so its current owner is
             // remembered for a later restore.
-            RichTextBox currentParent = currentDocument.Parent as RichTextBox;
+            RichTextBox currentParent = currentDocument?.Parent as RichTextBox;
             SetOldDocumentParent(box, currentParent);
 
             // Releases the document from its owner first, because assigning a still-owned document
@@ -71,7 +71,8 @@ namespace SecretNotes.Controls
             if (currentParent != null)
                 currentParent.Document = new FlowDocument();
 
-            box.Document = currentDocument;
+            // A null document leaves the box an empty one, since a box cannot hold null.
+            box.Document = currentDocument ?? new FlowDocument();
             // Runs after box has dropped previousDocument, so the former owner can take it back.
             if (GetRestoreDocumentForOldParent(box) && previousParent != null)
             {

@@ -55,6 +55,8 @@ namespace SecretNotes.Converters
                 int h = dateTimeNow.Hour - sourceDate.Hour;
                 if (dateTimeNow.Day > sourceDate.Day)
                     h += 24;
+                if (dateTimeNow.Minute < sourceDate.Minute)
+                    h--;
 
                 int min = dateTimeNow.Minute - sourceDate.Minute;
                 if (dateTimeNow.Hour > sourceDate.Hour)
@@ -67,7 +69,7 @@ namespace SecretNotes.Converters
                     return string.Format($"{701:Resources}", m);
                 }
 
-                if (m == 1 && dateTimeNow.Day >= sourceDate.Day)
+                if (m == 1)
                 {
                     return $"{730:Resources}";
                 }
