@@ -34,13 +34,11 @@ namespace SecretNotes.Converters
             // parameter text.
             if (values[0] is DateTime sourceDate && sourceDate.Year > 2000 && values[1] is DateTime dateTimeNow)
             {
-                // Whole years, one less while this year's anniversary is still ahead.
+                // Calendar years between the two dates, so the month total counts across them.
                 int y = dateTimeNow.Year - sourceDate.Year;
-                if (dateTimeNow.Month < sourceDate.Month || (dateTimeNow.Month == sourceDate.Month && dateTimeNow.Day < sourceDate.Day))
-                    y--;
 
                 // Total whole months, e.g. 15 March to 10 May of the same year gives 2 - 1 = 1.
-                int m = dateTimeNow.Month - sourceDate.Month + 12 * (dateTimeNow.Year - sourceDate.Year);
+                int m = dateTimeNow.Month - sourceDate.Month + 12 * y;
                 if (dateTimeNow.Day < sourceDate.Day)
                     m--;
 
