@@ -111,16 +111,16 @@ namespace SecretNotes.Controls
 			// Modified follows the undo stack: undoing every edit makes the note count as
 			// unmodified again.
 			this.Modified = this.noteDocumentBox.CanUndo;
-			this.primaryButton.IsEnabled = this.noteDocumentBox.CanUndo;
+			this.undoButton.IsEnabled = this.noteDocumentBox.CanUndo;
 
-			this.primaryImage.Source = new BitmapImage(new Uri(
-				"/Images/" + (this.primaryButton.IsEnabled ? "Del_128x128" : "Commit_128x128") + ".png",
+			this.undoImage.Source = new BitmapImage(new Uri(
+				"/Images/" + (this.undoButton.IsEnabled ? "Del_128x128" : "Commit_128x128") + ".png",
 				UriKind.RelativeOrAbsolute));
 
-			this.secondaryButton.IsEnabled = this.noteDocumentBox.CanRedo;
+			this.redoButton.IsEnabled = this.noteDocumentBox.CanRedo;
 
-			this.secondaryImage.Source = new BitmapImage(new Uri(
-				"/Images/" + (this.secondaryButton.IsEnabled ? "Trash_128x128" : "Cancel_128x128") + ".png",
+			this.redoImage.Source = new BitmapImage(new Uri(
+				"/Images/" + (this.redoButton.IsEnabled ? "Trash_128x128" : "Cancel_128x128") + ".png",
 				UriKind.RelativeOrAbsolute));
 		}
 
