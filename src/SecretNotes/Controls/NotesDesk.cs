@@ -43,7 +43,7 @@ namespace SecretNotes.Controls
             // collection do not reach here, and the old collection is left alone.
             if (newCollection != null && newCollection.Count > 0)
             {
-                thumbnailsTick(newCollection);
+                renderThumbnails(newCollection);
             }
         }
         #endregion
@@ -91,7 +91,7 @@ namespace SecretNotes.Controls
         /// each note and lowered only inside the UI-thread callbacks, once the placeholder is set
         /// or the slide-zoom completes, so the gate's Wait at the top of the loop paces the notes.
         /// </summary>
-        void thumbnailsTick(ObservableCollection<SecretNote> notes)
+        void renderThumbnails(ObservableCollection<SecretNote> notes)
         {
             // A copy taken on the UI thread, so notes inserted or removed while the worker runs
             // do not shift the indices it reads.
