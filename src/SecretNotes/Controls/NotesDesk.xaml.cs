@@ -2,17 +2,13 @@ using App;
 using Common;
 using System;
 using System.Collections.Generic;
-using System.CodeDom.Compiler;
 using System.Collections.ObjectModel;
-using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using System.Threading;
-using System.Windows.Markup;
 
 namespace SecretNotes.Controls
 {
@@ -32,9 +28,7 @@ namespace SecretNotes.Controls
         {
             if (sender is NotesDesk n)
             {
-                var a = e.NewValue as ObservableCollection<SecretNote>;
-                var b = e.OldValue as ObservableCollection<SecretNote>;
-                n.OnNotesChanged(a, b);
+                n.OnNotesChanged(e.NewValue as ObservableCollection<SecretNote>, e.OldValue as ObservableCollection<SecretNote>);
             }
         }
         void OnNotesChanged(ObservableCollection<SecretNote> newCollection, ObservableCollection<SecretNote> oldCollection)
@@ -65,8 +59,7 @@ namespace SecretNotes.Controls
         void onDeleteRequested(SecretNote note)
         {
             // Empty or whitespace-only notes are removed without asking.
-            var t = new TextRange(note.Document.ContentStart, note.Document.ContentEnd);
-            var s = t.Text;
+            var s = new TextRange(note.Document.ContentStart, note.Document.ContentEnd).Text;
             if (string.IsNullOrWhiteSpace(s))
             {
                 RemoveNote(note, null);
@@ -76,9 +69,7 @@ namespace SecretNotes.Controls
             // 20-character line shows its first 17 characters followed by "...".
             s = s.Substring(0, s.IndexOf(Environment.NewLine));
             var more = s.Length > 17;
-            var x = s.Substring(0, more ? 17 : s.Length);
-            var e = more ? "..." : "";
-            s = x + e;
+            s = s.Substring(0, more ? 17 : s.Length) + (more ? "..." : "");
             var info = string.Format("Delete the note \"{0}\"?", s);
             if (MessageBox.Show(info, "Question", MessageBoxButton.YesNo,
             MessageBoxImage.Question) == MessageBoxResult.Yes)
@@ -133,13 +124,13 @@ namespace SecretNotes.Controls
                                 // the fade-in that follows the slide-zoom.
                                 thumb.Opacity = 0;
                                 PendingNote.Thumbnail = thumb;
-                                var sb = thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).SlideZoom(100, 0.5, FillBehavior.Stop).AddComplete((s, a) =>
+                                thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).SlideZoom(100, 0.5, FillBehavior.Stop).AddComplete((s, a) =>
                                 {
                                     // The gate opens when the slide-zoom completes, before the
                                     // fade-in starts, so the next note can begin while this one is
                                     // still fading in.
                                     renderState.isRendering = false;
-                                    var sb2 = thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).FadeIn(100, FillBehavior.Stop).AddComplete(null);
+                                    thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).FadeIn(100, FillBehavior.Stop).AddComplete(null);
                                 });
                             }));
                         }
@@ -151,10 +142,10 @@ namespace SecretNotes.Controls
                                 thumb.DataContext = PendingNote;
                                 thumb.Opacity = 0;
                                 PendingNote.Thumbnail = thumb;
-                                var sb = thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).SlideZoom(100, 0.5, FillBehavior.Stop).AddComplete((s, a) =>
+                                thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).SlideZoom(100, 0.5, FillBehavior.Stop).AddComplete((s, a) =>
                                 {
                                     renderState.isRendering = false;
-                                    var sb2 = thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).FadeIn(100, FillBehavior.Stop).AddComplete(null);
+                                    thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).FadeIn(100, FillBehavior.Stop).AddComplete(null);
                                 });
                             }));
                         }
@@ -344,9 +335,9 @@ namespace SecretNotes.Controls
             // ActualWidth is read before any layout pass has applied Width = 0, so it still holds
             // the width from the last layout. Width goes back to NaN (Auto) at the end so layout
             // sizes the item again.
-            var sb = thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).Slide(300, thumb.ActualWidth + 20, -1, FillBehavior.Stop).AddComplete((s, a) =>
+            thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).Slide(300, thumb.ActualWidth + 20, -1, FillBehavior.Stop).AddComplete((s, a) =>
             {
-                var sb2 = thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).FadeIn(300, FillBehavior.Stop).AddComplete((s2, a2) =>
+                thumb.MakeStoryboard(thumb, true, HandoffBehavior.SnapshotAndReplace, null).FadeIn(300, FillBehavior.Stop).AddComplete((s2, a2) =>
                 {
                     thumb.Width = double.NaN;
                     if (onInserted != null)
@@ -359,7 +350,7 @@ namespace SecretNotes.Controls
             var t = note.Thumbnail;
             // HoldEnd keeps the item faded and collapsed until it leaves the collection. The file
             // is deleted only for notes that are not new.
-            var sb = t.MakeStoryboard(t, true, HandoffBehavior.SnapshotAndReplace, null).FadeOut(300, FillBehavior.HoldEnd).Slide(300, 0, -1, FillBehavior.HoldEnd).Begin((s, a) =>
+            t.MakeStoryboard(t, true, HandoffBehavior.SnapshotAndReplace, null).FadeOut(300, FillBehavior.HoldEnd).Slide(300, 0, -1, FillBehavior.HoldEnd).Begin((s, a) =>
             {
                 Notes.Remove(note);
                 if (!note.IsNew)

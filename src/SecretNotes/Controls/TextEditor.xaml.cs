@@ -6,7 +6,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Animation;
 using System.Windows.Documents;
-using System.Windows.Controls.Primitives;
 using App;
 
 namespace SecretNotes.Controls
@@ -132,7 +131,7 @@ namespace SecretNotes.Controls
 			// Stop releases the animated value on completion, so the local Height set in Completed
 			// takes over without being masked by the animation.
 			storyboard.FillBehavior = FillBehavior.Stop;
-			Duration duration = (Duration)new TimeSpan(0, 0, 0, 0, 300); // 0.3 sec.
+			Duration duration = new TimeSpan(0, 0, 0, 0, 300); // 0.3 sec.
 			Size fullSize = new Size(double.MaxValue, double.MaxValue);
 			// Measure the bars to get the heights they need.
 			this.expandGrid.Measure(fullSize);
@@ -166,7 +165,7 @@ namespace SecretNotes.Controls
 		{
 			var storyboard = new Storyboard();
 			storyboard.FillBehavior = FillBehavior.Stop;
-			Duration duration = (Duration)new TimeSpan(0, 0, 0, 0, 300); // 0.3 sec.
+			Duration duration = new TimeSpan(0, 0, 0, 0, 300); // 0.3 sec.
 
 			this.noteDocumentBox.HorizontalScrollBarVisibility = ScrollBarVisibility.Hidden;
 			// Pins the current height as a number, because an animation cannot start from an
@@ -199,7 +198,7 @@ namespace SecretNotes.Controls
 		{
 			var storyboard = new Storyboard();
 			storyboard.FillBehavior = FillBehavior.Stop;
-			Duration duration = (Duration)new TimeSpan(0, 0, 0, 0, 300); // 0.3 sec.
+			Duration duration = new TimeSpan(0, 0, 0, 0, 300); // 0.3 sec.
 
 			DoubleAnimation widthAnimation = new DoubleAnimation(width, duration);
 			Storyboard.SetTarget(widthAnimation, this); Storyboard.SetTargetProperty(widthAnimation, new PropertyPath("Width"));
@@ -230,7 +229,7 @@ namespace SecretNotes.Controls
 			this.Height = this.ActualHeight;
 			this.Width = this.ActualWidth;
 
-			Duration duration = (Duration)new TimeSpan(0, 0, 0, 0, 300); // 0.3 sec.
+			Duration duration = new TimeSpan(0, 0, 0, 0, 300); // 0.3 sec.
 			DoubleAnimation widthAnimation = new DoubleAnimation(width, duration);
 			Storyboard.SetTarget(widthAnimation, this); Storyboard.SetTargetProperty(widthAnimation, new PropertyPath("Width"));
 			storyboard.Children.Add(widthAnimation);
