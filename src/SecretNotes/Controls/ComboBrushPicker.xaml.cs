@@ -122,9 +122,7 @@ namespace SecretNotes.Controls
             var comboBrushPicker = sender as ComboBrushPicker;
             if (comboBrushPicker != null)
             {
-                var brush = (Brush)e.NewValue;
-                var brush2 = (Brush)e.OldValue;
-                comboBrushPicker.RaiseSelectedBrushChanged(brush, brush2);
+                comboBrushPicker.RaiseSelectedBrushChanged((Brush)e.NewValue, (Brush)e.OldValue);
                 // Marks that the list's next close ends a selection change, not a plain dismissal.
                 comboBrushPicker.selectionChanged = true;
             }
@@ -146,8 +144,7 @@ namespace SecretNotes.Controls
             var comboBrushPicker = sender as ComboBrushPicker;
             if (comboBrushPicker != null)
             {
-                var solidColorBrush = (Brush)value;
-                return comboBrushPicker.FindMatchingBrush(solidColorBrush);
+                return comboBrushPicker.FindMatchingBrush((Brush)value);
             }
             return value;
         }
@@ -164,10 +161,10 @@ namespace SecretNotes.Controls
             // resolves to the one enumerated first.
             foreach (var brush in namedBrushes.Values)
             {
-                var solidColorBrush2 = brush as SolidColorBrush;
-                if (solidColorBrush2 != null && solidColorBrush2.Color == solidColorBrush.Color)
+                var namedSolidBrush = brush as SolidColorBrush;
+                if (namedSolidBrush != null && namedSolidBrush.Color == solidColorBrush.Color)
                 {
-                    return solidColorBrush2;
+                    return namedSolidBrush;
                 }
             }
             // No named colour matches: the brush is kept and no list entry is selected.
