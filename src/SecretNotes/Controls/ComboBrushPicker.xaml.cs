@@ -26,7 +26,7 @@ namespace SecretNotes.Controls
                 return newValue;
             }
 
-            protected set
+            private set
             {
                 newValue = value;
             }
@@ -39,7 +39,7 @@ namespace SecretNotes.Controls
                 return oldValue;
             }
 
-            protected set
+            private set
             {
                 oldValue = value;
             }
