@@ -3,14 +3,13 @@ using SecretNotes.Interfaces;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Windows.Markup;
 
 namespace SecretNotes.Controls
 {
     /// <summary>
     /// Interaction logic for NoteThumbnail.xaml
     /// </summary>
-    public sealed partial class NoteThumbnail : UserControl, IComponentConnector
+    public sealed partial class NoteThumbnail : UserControl
     {
         public static readonly DependencyProperty ColorChangedProperty =
             DependencyProperty.Register(nameof(ColorChanged), typeof(bool), typeof(NoteThumbnail), new PropertyMetadata(false));
